@@ -10,8 +10,9 @@ namespace WebImageLib
 	{
 		public static void Main(string[] args)
 		{
-			// Every WebRequest in this process, including the loader's, goes through this proxy.
-			WebProxy myProxy = new WebProxy("http://203.0.113.6:10080",true,null,new NetworkCredential("proxy-user", "PASSWORD"));
+			// Every WebRequest in this process, including the loader's, goes through the proxy that
+			// the ProxyURL setting of WebImageTest.exe.config names.
+			WebProxy myProxy = new WebProxy(System.Configuration.ConfigurationManager.AppSettings["ProxyURL"],true,null,new NetworkCredential("proxy-user", "PASSWORD"));
 			WebRequest.DefaultWebProxy = myProxy;
 			
 			AppDomain current = AppDomain.CurrentDomain;

@@ -9,9 +9,9 @@ namespace WebImageLib
     {
         
         /// <summary>
-        /// The ref parameter counts lets the loader report a count back to the caller.
+        /// The out parameter count gives the caller the total hit count reported by the site.
         /// </summary>
-        WebImage[] GetImages(string query,int max,int start, ref int counts);
+        WebImage[] GetImages(string query,int max,int start, out int count);
         
         PageReadDelegate OnPageRead
         {
