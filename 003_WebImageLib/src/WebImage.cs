@@ -120,6 +120,9 @@ namespace WebImageLib
                         buffer.Write(chunk,0,chunk.Length);
                     image=buffer.ToArray();
                 }
+                // Closing the reader closes the response, freeing its connection for the next
+                // thumbnail.
+                reader.Close();
             }
             catch(Exception)
             {
