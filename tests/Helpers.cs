@@ -97,27 +97,44 @@ public static class Ui
 		return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
 	}
 
-	public static void Click(Control form, string button)
+	/// <summary>Clicks the button or radio button of that name.</summary>
+	public static void Click(Control form, string name)
 	{
-		((Button)form.Controls.Find(button, true)[0]).PerformClick();
+		Control control = form.Controls.Find(name, true)[0];
+		RadioButton radio = control as RadioButton;
+		if (radio != null)
+			radio.PerformClick();
+		else
+			((Button)control).PerformClick();
+	}
+
+	/// <summary>Answers Mono's save file dialog with a path.</summary>
+	public static void SaveAs(Form dialog, string path)
+	{
+		dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
+		dialog.Controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
 	}
 
 	/// <summary>
-	/// Runs action, answering each modal dialog it opens, in order, with the next of answers.
+	/// Runs action, answering each modal dialog it opens, in order, with the next of answers;
+	/// a dialog beyond them is closed and fails the test.
 	/// </summary>
 	public static void Answer(Action action, params Action<Form>[] answers)
 	{
 		Queue<Action<Form>> queue = new Queue<Action<Form>>(answers);
 		HashSet<Form> answered = new HashSet<Form>();
+		string unexpected = null;
 		System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 		timer.Interval = 50;
 		timer.Tick += delegate
 		{
+			// A common dialog's form is shown again by each ShowDialog.
+			answered.RemoveWhere(f => !f.Visible);
 			Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !answered.Contains(f));
-			if (dialog != null && queue.Count > 0)
+			if (dialog != null)
 			{
 				answered.Add(dialog);
-				Action<Form> answer = queue.Dequeue();
+				Action<Form> answer = queue.Count > 0 ? queue.Dequeue() : d => { unexpected = d.Text; d.Close(); };
 				// Answered from the message loop, not the tick, so that a dialog the answer opens
 				// is answered too.
 				dialog.BeginInvoke(new Action(() => answer(dialog)));
@@ -126,6 +143,7 @@ public static class Ui
 		timer.Start();
 		try { action(); }
 		finally { timer.Dispose(); }
+		Assert.Null(unexpected);
 		Assert.Empty(queue);
 	}
 }

@@ -210,6 +210,7 @@ namespace WebImageGet
 			this.Name = "FrmExport";
 			this.Text = "リストのエクスポート";
 			this.Load += new System.EventHandler(this.FrmExport_Load);
+			this.Closed += new System.EventHandler(this.FrmBatch_Closed);
 			this.groupBox1.ResumeLayout(false);
 			this.groupBox2.ResumeLayout(false);
 			this.ResumeLayout(false);
