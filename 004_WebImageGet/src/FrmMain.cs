@@ -516,7 +516,7 @@ namespace WebImageGet
 				}
 			}
 			sbMain.Text = "保存：" + saved + "件　失敗：" + failed + "件";
-			MessageBox.Show(this, sbMain.Text, "バッチダウンロード完了", MessageBoxButtons.OK);
+			MessageBox.Show(this, sbMain.Text, "完了", MessageBoxButtons.OK);
 		}
 
 		/// <summary>
