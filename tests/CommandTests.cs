@@ -52,6 +52,20 @@ public class CommandTests : IDisposable
 	}
 
 	[Fact]
+	public void CalculatorMultipliesPixelCountsWithoutWrapping()
+	{
+		string result = null;
+		Ui.Answer(Ui.Get<MenuItem>(main, "mnuQuery").PerformClick, dialog =>
+		{
+			dialog.Controls.Find("txtCalcA", true)[0].Text = "100000";
+			dialog.Controls.Find("txtCalcB", true)[0].Text = "100000";
+			result = dialog.Controls.Find("txtCalcResult", true)[0].Text;
+			Ui.Click(dialog, "btnCancel");
+		});
+		Assert.Equal("10000000000", result);
+	}
+
+	[Fact]
 	public void BatchDownloadSavesByTheFileRuleAndCountsFailures()
 	{
 		string result = null;

@@ -70,6 +70,27 @@ public class LoaderTests
 	}
 
 	[Fact]
+	public void KeepsATitleWithACommaAndStopsOnAPageWithNoImage()
+	{
+		int pages = 0;
+		// The count falls to 0 by the fifth page, so that paging which repeats an offset ends, and fails.
+		using (LoopbackServer server = new LoopbackServer(url => ++pages == 1
+			? LoopbackServer.Page("15", LoopbackServer.Entry("http://a.example/", "t", "http://a.example/c.png", "cat, <b>last</b>", "30 x 40 - 1k - png"))
+			: LoopbackServer.Page(pages < 5 ? "15" : "0")))
+		{
+			int hits;
+			WebImage[] images = new Loader().GetImages("cat", 100, 0, out hits);
+
+			WebImage image = Assert.Single(images);
+			Assert.Equal("http://a.example/c.png", image.ImageURI);
+			Assert.Equal("cat, last", image.Description);
+			Assert.Equal(30, image.Width);
+			Assert.Equal(40, image.Height);
+			Assert.Equal(new[] { "0", "1" }, server.Requests.Select(u => Regex.Match(u, "&start=(\\d+)").Groups[1].Value));
+		}
+	}
+
+	[Fact]
 	public void LoadThumbnailGivesTheServedImageOrAPlaceholder()
 	{
 		using (LoopbackServer server = new LoopbackServer(url => url.EndsWith("cat.png") ? LoopbackServer.Png(40, 30) : null))

@@ -55,9 +55,10 @@ namespace WebImageLib
 				// re-read on every page and can move the end point.
 				while(i < maxcont && (start + i) < count)
 				{
-					// A page that yields no images leaves i unchanged, so the same offset is
-					// requested again while the limits still hold.
+					// A page that yields no images ends paging, as the hit count is approximate.
 					imageArray.AddRange(_getonepage(query,start + i,out count));
+					if(i == imageArray.Count)
+						break;
 					i = imageArray.Count;
 
 					if(OnPageRead != null && !OnPageRead(count,imageArray.Count))
@@ -116,9 +117,9 @@ namespace WebImageLib
 			string[] matches = _getregexmatches(html,@"dyn.img\((.*?)\)",1);
 			foreach(string oe_str in matches)
 			{
-				string[] elements = oe_str.Split(',');
-				// Fields are split on plain commas, so a title containing a comma shifts later
-				// indexes; entries with fewer than ten fields are skipped.
+				string[] elements = oe_str.Split(new string[]{"\",\""},StringSplitOptions.None);
+				// Fields are quoted, so they are split on "," and a comma inside a title stays in
+				// it; entries with fewer than ten fields are skipped.
 				if(elements.Length >= 10)
 				{
 					// URLと画像データ部

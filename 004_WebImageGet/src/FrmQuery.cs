@@ -528,9 +528,8 @@ namespace WebImageGet
 			// numbers.
 			try{a=int.Parse(txtCalcA.Text);}catch{};
 			try{b=int.Parse(txtCalcB.Text);}catch{};
-			// Unchecked int multiplication wraps on overflow, for example 100000 times 100000
-			// gives a negative number instead of 10,000,000,000.
-			int rslt = a * b;
+			// The product is a long, so a pixel count such as 100000 times 100000 does not wrap.
+			long rslt = (long)a * b;
 			txtCalcResult.Text = rslt.ToString();
 		}
 	}
