@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 using System.Text.RegularExpressions;
 using WebImageLib;
 using Xunit;
@@ -93,15 +94,20 @@ public class LoaderTests
 	[Fact]
 	public void LoadThumbnailGivesTheServedImageOrAPlaceholder()
 	{
-		using (LoopbackServer server = new LoopbackServer(url => url.EndsWith("cat.png") ? LoopbackServer.Png(40, 30) : null))
+		using (LoopbackServer server = new LoopbackServer(url => url.EndsWith("cat.png") ? LoopbackServer.Png(40, 30) : url.EndsWith("page.png") ? Encoding.ASCII.GetBytes("<html>error</html>") : null))
 		{
 			WebImage served = new WebImage("http://a.example/cat.png", "", "");
 			WebImage missing = new WebImage("http://a.example/dog.png", "", "");
+			WebImage notImage = new WebImage("http://a.example/page.png", "", "");
 
-			Assert.True(served.LoadThumbnail());
+			// Each response is closed, so thumbnails loaded in a row do not wait for a connection.
+			for (int n = 0; n < 3; n++)
+				Assert.True(served.LoadThumbnail());
 			Assert.Equal(new System.Drawing.Size(40, 30), served.ThumbImg.Size);
 			Assert.False(missing.LoadThumbnail());
 			Assert.Equal(new System.Drawing.Size(32, 32), missing.ThumbImg.Size);
+			Assert.False(notImage.LoadThumbnail());
+			Assert.Equal(new System.Drawing.Size(32, 32), notImage.ThumbImg.Size);
 		}
 	}
 }

@@ -86,8 +86,9 @@ namespace WebImageLib
         }
         
         /// <summary>
-        /// Downloads ThumbURI into ThumbImg and returns true; on a request or read failure it
-        /// stores a placeholder and returns false, so ThumbImg is non-null after either outcome.
+        /// Downloads ThumbURI into ThumbImg and returns true; on a request or read failure, or data
+        /// that is no image, it stores a placeholder and returns false, so ThumbImg is non-null
+        /// after either outcome.
         /// </summary>
         public bool LoadThumbnail()
         {
@@ -123,6 +124,13 @@ namespace WebImageLib
                 // Closing the reader closes the response, freeing its connection for the next
                 // thumbnail.
                 reader.Close();
+                // The bitmap is copied, so ThumbImg does not need the stream once it is closed;
+                // data that is no image throws here and gets the placeholder.
+                MemoryStream s=new MemoryStream(image);
+                Bitmap loaded=new Bitmap(s);
+                _thumbImg=new Bitmap(loaded);
+                loaded.Dispose();
+                s.Close();
             }
             catch(Exception)
             {
@@ -135,13 +143,10 @@ namespace WebImageLib
                 g.DrawRectangle(Pens.Red,0,0,31,31);
                 g.DrawLine(Pens.Red,0,0,31,31);
                 g.DrawLine(Pens.Red,0,31,31,0);
+                g.Dispose();
 
                 return false;
             }
-                        
-            MemoryStream s=new MemoryStream(image);
-            _thumbImg=new Bitmap(s);
-            s.Close();
             
             return true;   
         }
