@@ -240,20 +240,23 @@ namespace WebImageGet
 		/// </summary>
 		private void FrmBatch_Load(object sender, System.EventArgs e)
 		{
-			// PerformClick runs the matching Click handler, so the radio state, opt.BatchSelect
-			// and the file count label are all set in one step; any unknown value falls back to
-			// All.
+			// The form is not shown yet, so PerformClick would do nothing: the radio is checked and
+			// its Click handler called, setting opt.BatchSelect and the file count label; any
+			// unknown value falls back to All.
 			switch(opt.BatchSelect)
 			{
 				case SelectType.Checked:
-					rdoChecked.PerformClick();
+					rdoChecked.Checked=true;
+					rdoChecked_Click(rdoChecked,EventArgs.Empty);
 					break;
 				case SelectType.Selected:
-					rdoSelected.PerformClick();
+					rdoSelected.Checked=true;
+					rdoSelected_Click(rdoSelected,EventArgs.Empty);
 					break;
 				case SelectType.All:
 				default:
-					rdoAll.PerformClick();
+					rdoAll.Checked=true;
+					rdoAll_Click(rdoAll,EventArgs.Empty);
 					break;
 			}
 

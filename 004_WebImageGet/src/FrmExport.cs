@@ -329,9 +329,14 @@ namespace WebImageGet
 					case ExportType.CSVAll:
 						sb = new StringBuilder();
 						// Subitems 0 to 5 are joined with commas and no trailing comma, for
-						// example "a,b,c,d,e,f". Each item needs six subitems.
+						// example "a,b,c,d,e,f"; a field holding a comma, quote or line break is
+						// quoted, its quotes doubled. Each item needs six subitems.
 						for( int i=0; i<=5; i++ ){
-							sb.Append( lvi.SubItems[i].Text );
+							string field = lvi.SubItems[i].Text;
+							if( field.IndexOfAny( new char[]{ ',', '"', '\r', '\n' } ) >= 0 ){
+								field = "\"" + field.Replace( "\"", "\"\"" ) + "\"";
+							}
+							sb.Append( field );
 							if( i != 5 ){
 								sb.Append(',');
 							}

@@ -496,7 +496,9 @@ namespace WebImageGet
 		/// </summary>
 		private void FrmQuery_Closed(object sender, System.EventArgs e)
 		{
-			// Runs on every close, Cancel included, so edits are kept even when the user cancels.
+			// Runs on every close, but only OK keeps the edits; Cancel or Escape discards them.
+			if(DialogResult != DialogResult.OK)
+				return;
 			qoption.IsDescriptionKeyword = chkKeywordDesc.Checked;
 			qoption.IsImageURLKeyword = chkKeywordImageURL.Checked;
 			qoption.IsPageURLKeyword = chkKeywordPageURL.Checked;
