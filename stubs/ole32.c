@@ -3,7 +3,7 @@
  * program that can't be had here). Under Mono on Linux, `new ApiClass()` calls CoCreateInstance
  * from ole32.dll, which Mono loads as libole32.so from LD_LIBRARY_PATH: this library serves it.
  *
- * The object's vtable follows IApi as declared in 001_Obvemex/src/IApi.cs: IUnknown's 3 slots,
+ * The object's vtable follows IApi as declared in Obvemex/src/IApi.cs: IUnknown's 3 slots,
  * IDispatch's 4, then IApi's members in declaration order. Only AddUrlAndReferer (the 21st
  * member, slot 27) does work: it pairs line n of the URLs with line n of the referers and
  * queues each pair, appending "URL<TAB>referer" lines to the file that OBVEMEX_QUEUE names
