@@ -210,7 +210,7 @@ namespace WebImageGet
 			this.Name = "FrmExport";
 			this.Text = "リストのエクスポート";
 			this.Load += new System.EventHandler(this.FrmExport_Load);
-			this.Closed += new System.EventHandler(this.FrmBatch_Closed);
+			this.Closed += new System.EventHandler(this.FrmExport_Closed);
 			this.groupBox1.ResumeLayout(false);
 			this.groupBox2.ResumeLayout(false);
 			this.ResumeLayout(false);
@@ -236,7 +236,7 @@ namespace WebImageGet
 			}
 		}
 
-		private void FrmBatch_Closed(object sender, System.EventArgs e)
+		private void FrmExport_Closed(object sender, System.EventArgs e)
 		{
 			// 終了時に状態保存
 			if( rdoURLList.Checked ){
