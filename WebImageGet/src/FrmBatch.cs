@@ -236,7 +236,7 @@ namespace WebImageGet
 		#endregion
 
 		/// <summary>
-		/// Form Load 처리
+		/// Form Load 処理
 		/// </summary>
 		private void FrmBatch_Load(object sender, System.EventArgs e)
 		{
@@ -276,7 +276,7 @@ namespace WebImageGet
 		}
 
 		/// <summary>
-		/// Form Closed 처리
+		/// Form Closed 処理
 		/// </summary>
 		private void FrmBatch_Closed(object sender, System.EventArgs e)
 		{

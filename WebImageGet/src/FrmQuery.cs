@@ -73,20 +73,20 @@ namespace WebImageGet
 		private System.Windows.Forms.Label label7;
 		private System.Windows.Forms.Label label8;
 		/// <summary>
-		/// 필요한 디자이너 변수입니다.
+		/// 必要なデザイナ変数です。
 		/// </summary>
 		private System.ComponentModel.Container components = null;
 
 		public FrmQuery()
 		{
 			//
-			// Windows Form 디자이너 지원에 필요합니다.
+			// Windows フォーム デザイナ サポートに必要です。
 			//
 			InitializeComponent();
 		}
 
 		/// <summary>
-		/// 사용 중인 모든 리소스를 정리하십시오.
+		/// 使用されているリソースに後処理を実行します。
 		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
@@ -100,10 +100,10 @@ namespace WebImageGet
 			base.Dispose( disposing );
 		}
 
-		#region Windows Form 디자이너에서 생성한 코드
+		#region Windows フォーム デザイナで生成されたコード
 		/// <summary>
-		/// 디자이너 지원에 필요한 메서드입니다.
-		/// 이 메서드의 내용을 코드 편집기로 수정하지 마십시오.
+		/// デザイナ サポートに必要なメソッドです。このメソッドの内容を
+		/// コード エディタで変更しないでください。
 		/// </summary>
 		private void InitializeComponent()
 		{
@@ -466,7 +466,7 @@ namespace WebImageGet
 		#endregion
 
 		/// <summary>
-		/// Load 처리
+		/// Load 処理
 		/// </summary>
 		private void FrmQuery_Load(object sender, System.EventArgs e)
 		{
@@ -492,7 +492,7 @@ namespace WebImageGet
 		}
 
 		/// <summary>
-		/// Closed 처리
+		/// Closed 処理
 		/// </summary>
 		private void FrmQuery_Closed(object sender, System.EventArgs e)
 		{
