@@ -30,11 +30,11 @@ namespace Obvemex
             System.Runtime.InteropServices.UCOMIConnectionPoint pCP = null;
             // Interface ID of the event interface whose connection point is looked up; it must
             // match the component's outgoing interface.
-            System.Guid iid = new System.Guid(new byte[] { 163, 66, 100, 52, 143, 183, 237, 73, 153, 242, 180, 104, 248, 173, 134, 53 });
+            System.Guid iid = typeof(Obvemex.IUrlManagerEvents).GUID;
             // Init is never called from the constructor, so the connection point and the sink list
             // stay null until another part of the class calls Init.
             m_ConnectionPointContainer.FindConnectionPoint(ref iid, out pCP);
-            m_ConnectionPoint = (System.Runtime.InteropServices.UCOMIConnectionPoint)pCP;
+            m_ConnectionPoint = pCP;
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
 
@@ -77,9 +77,9 @@ namespace Obvemex
         private void Init()
         {
             System.Runtime.InteropServices.UCOMIConnectionPoint pCP = null;
-            System.Guid iid = new System.Guid(new byte[] { 163, 160, 109, 30, 73, 100, 100, 72, 135, 152, 65, 125, 187, 41, 122, 165 });
+            System.Guid iid = typeof(Obvemex.IApiEvents).GUID;
             m_ConnectionPointContainer.FindConnectionPoint(ref iid, out pCP);
-            m_ConnectionPoint = (System.Runtime.InteropServices.UCOMIConnectionPoint)pCP;
+            m_ConnectionPoint = pCP;
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
 
