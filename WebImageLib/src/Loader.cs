@@ -41,19 +41,19 @@ namespace WebImageLib
 			if(OnPageRead == null || OnPageRead(count,imageArray.Count))
 			{
 				// 最大値を取得
-				int maxcont;
+				int maxcount;
 				// The upper bound is the smaller of the caller's maximum and the reported total,
 				// but a whole page is added at a time, so the result can exceed max.
 				if(count > max)
-					maxcont = max;
+					maxcount = max;
 				else
-					maxcont = count;
+					maxcount = count;
 				// ２ページ目からループ
 				i = imageArray.Count;
 				// Each pass advances the offset by the number of images collected so far, so
 				// paging follows what was actually parsed rather than a fixed page size; count is
 				// re-read on every page and can move the end point.
-				while(i < maxcont && (start + i) < count)
+				while(i < maxcount && (start + i) < count)
 				{
 					// A page that yields no images ends paging, as the hit count is approximate.
 					imageArray.AddRange(_getonepage(query,start + i,out count));
@@ -115,9 +115,9 @@ namespace WebImageLib
 			// 配列取得
 			ArrayList imageList = new ArrayList();
 			string[] matches = _getregexmatches(html,@"dyn.img\((.*?)\)",1);
-			foreach(string oe_str in matches)
+			foreach(string dynImgArgs in matches)
 			{
-				string[] elements = oe_str.Split(new string[]{"\",\""},StringSplitOptions.None);
+				string[] elements = dynImgArgs.Split(new string[]{"\",\""},StringSplitOptions.None);
 				// Fields are quoted, so they are split on "," and a comma inside a title stays in
 				// it; entries with fewer than ten fields are skipped.
 				if(elements.Length >= 10)

@@ -21,8 +21,8 @@ namespace WebImageLib
         /// <summary>
         /// Short form leaves Description null and Width and Height at 0.
         /// </summary>
-        public WebImage(string t,string i,string p):
-            this(t,i,p,null,0,0)
+        public WebImage(string thumbURI,string imageURI,string pageURI):
+            this(thumbURI,imageURI,pageURI,null,0,0)
         {
         }
         public WebImage(string thumbURI,string imageURI,string pageURI,string desc,int width,int height)
